@@ -111,6 +111,13 @@ public class MenuScene
 			scripted.SendMessage("Update");
 	}
 
+	// The toggle flips, and its value-changed event calls the handler the scene wires to it.
+	public void PressPersonalizedAdsToggle()
+	{
+		menu.m_PersonalizedAdsToggle.isOn = !menu.m_PersonalizedAdsToggle.isOn;
+		menu.gameObject.SendMessage("TogglePersonalizedAds");
+	}
+
 	T Script<T>(string name) where T : MonoBehaviour, new()
 	{
 		T script = Create<T>(name);

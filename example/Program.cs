@@ -1,6 +1,7 @@
 // The engine's part for the menu scene: builds it, calls Start, then reads lines from standard input
 // and delivers each as a button press, runs a frame, and prints what the screen shows that changed.
 //   <Component> <Method> [argument]   e.g. UIController IncriseLevel max_speed
+//   toggle                            presses the personalized-ads toggle
 //   wait N                            runs N frames
 using System;
 using System.Collections.Generic;
@@ -29,6 +30,11 @@ while (!quit && (line = Console.ReadLine()) != null)
 		if (words[0] == "wait")
 			for (int i = words.Length > 1 ? int.Parse(words[1]) : 1; i > 0; i--)
 				scene.Frame();
+		else if (words[0] == "toggle")
+		{
+			scene.PressPersonalizedAdsToggle();
+			scene.Frame();
+		}
 		else
 		{
 			Press(words);
