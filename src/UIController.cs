@@ -807,11 +807,11 @@ public class UIController : MonoBehaviour {
 	/// </summary>
 	private void hide_all()
 	{
-		// Mode screen and profile are not hidden here, so they stay active after moving to another
-		// screen.
 		m_GarageScene.SetActive(false);
 		m_MapScene.SetActive(false);
+		m_ModeScene.SetActive(false);
 		m_ShopScene.SetActive(false);
+		m_Profile.SetActive(false);
 	}
 
 	/// <summary>
@@ -822,11 +822,10 @@ public class UIController : MonoBehaviour {
 	{
 		if (Advertisements.Instance.IsInterstitialAvailable())
 		{
-			
-			Advertisements.Instance.ShowInterstitial(InterstitialClosed);
 			// The scene name is kept for InterstitialClosed, which loads the level once the ad
-			// closes.
+			// closes; it is stored first, as the ad may close at once.
 			scene_name = sceneName;
+			Advertisements.Instance.ShowInterstitial(InterstitialClosed);
 		}
         else
         {
@@ -953,6 +952,7 @@ public class UIController : MonoBehaviour {
 
 	public void TogglePersonalizedAds()
 	{
+		PlayerPrefs.SetInt("personalized_ads", m_PersonalizedAdsToggle.isOn ? 1 : 0);
 		if (m_PersonalizedAdsToggle.isOn)
 			Advertisements.Instance.SetUserConsent(true);
 		else
@@ -964,6 +964,7 @@ public class UIController : MonoBehaviour {
 		// Accepting the TOS records consent before initializing, matching the order used in
 		// GameInit.
 		Advertisements.Instance.SetUserConsent(true);
+		PlayerPrefs.SetInt("personalized_ads", 1);
 		Advertisements.Instance.Initialize();
 	}
 
