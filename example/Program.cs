@@ -12,7 +12,11 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 bool quit = false;
-Application.quitting += () => quit = true;
+Application.quitting += () =>
+{
+	quit = true;
+	Console.WriteLine("Application.Quit");
+};
 MenuScene scene = new MenuScene(args.Length > 0 ? args[0] : "example/games.json");
 scene.Start();
 Dictionary<string, string> shown = new Dictionary<string, string>();
