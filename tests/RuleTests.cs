@@ -14,7 +14,7 @@ public class RuleTests : SceneTest
 	static void ScrollTo(UIController menu, int wheel)
 	{
 		for (int i = 0; i < wheel; i++)
-			menu.gameObject.SendMessage("ScrollRight");
+			Press(menu, "ScrollRight");
 	}
 
 	[Fact]
