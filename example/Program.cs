@@ -34,14 +34,12 @@ while (!quit && (line = Console.ReadLine()) != null)
 		if (words[0] == "wait")
 			for (int i = words.Length > 1 ? int.Parse(words[1]) : 1; i > 0; i--)
 				scene.Frame();
-		else if (words[0] == "toggle")
-		{
-			scene.PressPersonalizedAdsToggle();
-			scene.Frame();
-		}
 		else
 		{
-			Press(words);
+			if (words[0] == "toggle")
+				scene.PressPersonalizedAdsToggle();
+			else
+				Press(words);
 			scene.Frame();
 		}
 	}
