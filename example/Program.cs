@@ -79,7 +79,7 @@ IEnumerable<(string, string)> State()
 {
 	UIController menu = scene.menu;
 	yield return ("money", menu.m_MoneyText.text);
-	yield return ("wheel shown", $"{Array.FindIndex(menu.m_CarWheelsArrayA, w => w.activeSelf)} (B {Array.FindIndex(menu.m_CarWheelsArrayB, w => w.activeSelf)})");
+	yield return ("wheels shown", $"{Active(menu.m_CarWheelsArrayA)} / {Active(menu.m_CarWheelsArrayB)}");
 	yield return ("buy wheel button", menu.m_BuyWheelButton.activeSelf ? menu.m_BuyWheelButtonTxt.text : "hidden");
 	RCC_CarControllerV3 car = menu.m_Car;
 	yield return ("car", $"colour {menu.m_CarColorMaterial.color}, cambers {car.frontCamber}/{car.rearCamber}, suspension {car.frontSuspensionDistance}/{car.rearSuspensionDistance}");

@@ -298,8 +298,9 @@ public class UIController : MonoBehaviour {
 	/// </summary>
 	public void SetMountedWheels()
 	{
-		// Shows the mounted wheel without touching currentWheeels, so the browsed index and buy
-		// button stay as they were.
+		// Shows the mounted wheel and makes it the browsed one, so the next scroll starts from it;
+		// the buy button stays as it was.
+		currentWheeels = mountedWheeels;
 		for (int i = 0; i < m_CarWheelsArrayA.Length; i++)
 		{
 			m_CarWheelsArrayA[i].SetActive(false);

@@ -57,6 +57,8 @@ public class JobTests : SceneTest
 		Press(menu, "SetMountedWheels");
 		Assert.Equal(new[] { "WheelA0" }, Active(menu.m_CarWheelsArrayA));
 		Assert.Equal("5000$ BUY", menu.m_BuyWheelButtonTxt.text);
+		Press(menu, "ScrollRight");
+		Assert.Equal(new[] { "WheelA1" }, Active(menu.m_CarWheelsArrayA));
 		Press(menu, "WheelsReset");
 		Assert.Equal(new[] { "WheelA0" }, Active(menu.m_CarWheelsArrayA));
 		Assert.False(menu.m_BuyWheelButton.activeSelf);
