@@ -74,6 +74,7 @@ public class CrossPromotion : MonoBehaviour
                 CrossPromotion_Finished = true;
             }
         }
+        jsonWWW.Dispose();
 
     }
 
@@ -160,6 +161,7 @@ public class CrossPromotion : MonoBehaviour
         Text_Corner.text = price_tag;
         Image_Tag.color = HexColor_Parser(hexColor);
         Image_Frame.color = HexColor_Parser(hexColor);
+        image.Dispose();
     }
 
     public void OpenPlatformStore()

@@ -18,7 +18,7 @@ namespace UnityEngine.Networking
 		public Texture2D texture { get; internal set; }
 	}
 
-	public class UnityWebRequest
+	public class UnityWebRequest : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient();
 		readonly string url;
@@ -35,6 +35,9 @@ namespace UnityEngine.Networking
 
 		public static UnityWebRequest Get(string url) => new UnityWebRequest(url, new DownloadHandler());
 		public static UnityWebRequest GetTexture(string url) => new UnityWebRequest(url, new DownloadHandlerTexture());
+
+		// Releases the download handler, as the engine does with the request's native buffers.
+		public void Dispose() => downloadHandler = null;
 
 		// Returns what a coroutine yields; the request is already done by then.
 		public object Send()
