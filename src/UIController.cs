@@ -26,8 +26,8 @@ public class UIController : MonoBehaviour {
 
 	private GameObject lastScreen;
 
-	private int currentWheeels = 0;
-	private int mountedWheeels = 0;
+	private int currentWheels = 0;
+	private int mountedWheels = 0;
 
 	public RCC_CarControllerV3 m_Car;
 
@@ -155,10 +155,10 @@ public class UIController : MonoBehaviour {
 	{
 
 		m_CarColorMaterial.color = PlayerPrefsX.GetColor("car_color");
-		currentWheeels = PlayerPrefs.GetInt("car_wheels");
-		// Browsed and mounted wheel start equal; scrolling moves only currentWheeels until the
+		currentWheels = PlayerPrefs.GetInt("car_wheels");
+		// Browsed and mounted wheel start equal; scrolling moves only currentWheels until the
 		// player mounts.
-		mountedWheeels = PlayerPrefs.GetInt("car_wheels");
+		mountedWheels = PlayerPrefs.GetInt("car_wheels");
 
 		//скрываем все колеса при начале загрузки игры
 		for (int i = 0; i < m_CarWheelsArrayA.Length; i++)
@@ -168,8 +168,8 @@ public class UIController : MonoBehaviour {
 			m_CarWheelsArrayB[i].SetActive(false);
 		}
 		//показываем то колесо, на котором остановились
-		m_CarWheelsArrayA[currentWheeels].SetActive(true);
-		m_CarWheelsArrayB[currentWheeels].SetActive(true);
+		m_CarWheelsArrayA[currentWheels].SetActive(true);
+		m_CarWheelsArrayB[currentWheels].SetActive(true);
 		m_MoneyText.text = PlayerPrefs.GetInt("money").ToString();
 
 
@@ -246,20 +246,20 @@ public class UIController : MonoBehaviour {
 	{
 		
 			//скрываем текущее колесо
-			m_CarWheelsArrayA[currentWheeels].SetActive(false);
-			m_CarWheelsArrayB[currentWheeels].SetActive(false);
+			m_CarWheelsArrayA[currentWheels].SetActive(false);
+			m_CarWheelsArrayB[currentWheels].SetActive(false);
 			//проверяем, колесо в начале или нет
-			if (currentWheeels - 1 < 0)
+			if (currentWheels - 1 < 0)
 			{
-				currentWheeels = m_CarWheelsArrayA.Length - 1;
+				currentWheels = m_CarWheelsArrayA.Length - 1;
 			}
 			else
 			{
-				currentWheeels--;
+				currentWheels--;
 			}
 			//показываем колесо
-			m_CarWheelsArrayA[currentWheeels].SetActive(true);
-			m_CarWheelsArrayB[currentWheeels].SetActive(true);
+			m_CarWheelsArrayA[currentWheels].SetActive(true);
+			m_CarWheelsArrayB[currentWheels].SetActive(true);
 			WheelState();
 			
 	}
@@ -272,20 +272,20 @@ public class UIController : MonoBehaviour {
 	{
 		
 			//скрываем текущее колесо
-			m_CarWheelsArrayA[currentWheeels].SetActive(false);
-			m_CarWheelsArrayB[currentWheeels].SetActive(false);
+			m_CarWheelsArrayA[currentWheels].SetActive(false);
+			m_CarWheelsArrayB[currentWheels].SetActive(false);
 			//проверяем, колесо в конце или нет
-			if (currentWheeels + 1 == m_CarWheelsArrayA.Length)
+			if (currentWheels + 1 == m_CarWheelsArrayA.Length)
 			{
-				currentWheeels = 0;
+				currentWheels = 0;
 			}
 			else
 			{
-				currentWheeels++;
+				currentWheels++;
 			}
 			//показываем колесо
-			m_CarWheelsArrayA[currentWheeels].SetActive(true);
-			m_CarWheelsArrayB[currentWheeels].SetActive(true);
+			m_CarWheelsArrayA[currentWheels].SetActive(true);
+			m_CarWheelsArrayB[currentWheels].SetActive(true);
 
 			//настройка и проверка состояния колеса
 			WheelState();
@@ -300,14 +300,14 @@ public class UIController : MonoBehaviour {
 	{
 		// Shows the mounted wheel and makes it the browsed one, so the next scroll starts from it;
 		// the buy button stays as it was.
-		currentWheeels = mountedWheeels;
+		currentWheels = mountedWheels;
 		for (int i = 0; i < m_CarWheelsArrayA.Length; i++)
 		{
 			m_CarWheelsArrayA[i].SetActive(false);
 			m_CarWheelsArrayB[i].SetActive(false);
 		}
-		m_CarWheelsArrayA[mountedWheeels].SetActive(true);
-		m_CarWheelsArrayB[mountedWheeels].SetActive(true);
+		m_CarWheelsArrayA[mountedWheels].SetActive(true);
+		m_CarWheelsArrayB[mountedWheels].SetActive(true);
 	}
 
 	/// <summary>
@@ -316,14 +316,14 @@ public class UIController : MonoBehaviour {
 	public void WheelsReset()
 	{
 		// Drops the browsed wheel and returns to the mounted one, refreshing the button for it.
-		currentWheeels = mountedWheeels;
+		currentWheels = mountedWheels;
 		for (int i = 0; i < m_CarWheelsArrayA.Length; i++)
 		{
 			m_CarWheelsArrayA[i].SetActive(false);
 			m_CarWheelsArrayB[i].SetActive(false);
 		}
-		m_CarWheelsArrayA[currentWheeels].SetActive(true);
-		m_CarWheelsArrayB[currentWheeels].SetActive(true);
+		m_CarWheelsArrayA[currentWheels].SetActive(true);
+		m_CarWheelsArrayB[currentWheels].SetActive(true);
 		WheelState();
 	}
 
@@ -335,10 +335,10 @@ public class UIController : MonoBehaviour {
 	{
 		
 			//колеса
-			switch (PlayerPrefsX.GetIntArray("locked_wheels")[currentWheeels])
+			switch (PlayerPrefsX.GetIntArray("locked_wheels")[currentWheels])
 			{
 				case 0://установлено
-					if (currentWheeels == mountedWheeels)
+					if (currentWheels == mountedWheels)
 					{
 						m_BuyWheelButton.SetActive(false);
 					}
@@ -352,11 +352,11 @@ public class UIController : MonoBehaviour {
 					m_BuyWheelButton.SetActive(true);
 					// Price bands match BuyOrMountWheels: indexes 0-10 cost 5000, 11-20 cost 7500,
 					// 21 and up cost 10000.
-					if (currentWheeels <= 10)
+					if (currentWheels <= 10)
 					{
 						m_BuyWheelButtonTxt.text = "5000$ BUY";
 					}
-					else if ((currentWheeels > 10) && (currentWheeels <= 20))
+					else if ((currentWheels > 10) && (currentWheels <= 20))
 					{
 						m_BuyWheelButtonTxt.text = "7500$ BUY";
 					}
@@ -381,15 +381,15 @@ public class UIController : MonoBehaviour {
 		int[] _lockedWheels = PlayerPrefsX.GetIntArray("locked_wheels");
 		int _money = PlayerPrefs.GetInt("money");
 		// A locked wheel is bought, not mounted; the player has to press again to mount it.
-		if (_lockedWheels[currentWheeels] == 1)
+		if (_lockedWheels[currentWheels] == 1)
 		{
 			bool _purchase = false;
-			if (currentWheeels <= 10 && _money >= 5000)
+			if (currentWheels <= 10 && _money >= 5000)
 			{
 				SetMoney(5000, 1);
 				_purchase = true;
 			}
-			else if (currentWheeels > 10 && currentWheeels <= 20 && _money >= 7500)
+			else if (currentWheels > 10 && currentWheels <= 20 && _money >= 7500)
 			{
 				SetMoney(7500, 1);
 				_purchase = true;
@@ -403,15 +403,15 @@ public class UIController : MonoBehaviour {
 			// locked and money unchanged.
 			if (_purchase)
 			{
-				_lockedWheels[currentWheeels] = 0;
+				_lockedWheels[currentWheels] = 0;
 				PlayerPrefsX.SetIntArray("locked_wheels", _lockedWheels);
 			}
 		}
 		else
 		{
 			// Mounting saves the choice so GameInit shows the same wheel next launch.
-			PlayerPrefs.SetInt ("car_wheels", currentWheeels);
-			mountedWheeels = currentWheeels;
+			PlayerPrefs.SetInt ("car_wheels", currentWheels);
+			mountedWheels = currentWheels;
 		}
 		WheelState();
 	}
