@@ -23,15 +23,15 @@ public class Advertisements
 	public bool IsInterstitialAvailable() => initialized;
 	public bool IsRewardVideoAvailable() => initialized;
 
-	public void ShowInterstitial(UnityAction InterstitialClosed)
+	public void ShowInterstitial(UnityAction interstitialClosed)
 	{
 		Debug.Log("Advertisements: interstitial shown");
-		InterstitialClosed();
+		interstitialClosed();
 	}
 
-	public void ShowRewardedVideo(UnityAction<bool> CompleteMethod)
+	public void ShowRewardedVideo(UnityAction<bool> completeMethod)
 	{
 		Debug.Log("Advertisements: rewarded video shown");
-		CompleteMethod(true);
+		completeMethod(true);
 	}
 }
