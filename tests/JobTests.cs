@@ -288,7 +288,7 @@ public class JobTests : SceneTest
 		Press(scene.character, "SetTarget", target);
 		for (int i = 0; i < 50; i++)
 			scene.Frame();
-		Assert.InRange((target.position - character.position).magnitude, 0.01f, 0.5f);
+		Assert.InRange((target.position - character.position).magnitude, 0.01f, scene.character.agent.stoppingDistance);
 	}
 
 	[Fact]
